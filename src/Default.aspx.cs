@@ -50,7 +50,7 @@ namespace NWFreight
                 // create data reader
                 SqlDataReader reader = cmd.ExecuteReader();
 
-                // retrieve read from reader
+                // retrieve row from reader
                 if (reader.Read() && reader["Freight"] != DBNull.Value)
                 {
                     // The freight value is only reached when a row came back and SUM was not null;
